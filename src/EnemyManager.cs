@@ -28,6 +28,19 @@ public class EnemyManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        if (generationCount > 0)
+        {
+            totalTime += Time.deltaTime;
+            if (totalTime >= enemyGenerationTime)
+            {
+                totalTime = 0.0f;
+                Enemy newEnemy = Instantiate(enemyPrefab);
+                newEnemy.transform.localPosition = GameSystem.I.GetPlayerPosition() + enemyPrefab.transform.localPosition;
+                enemy.Add(newEnemy);
+                generationCount--;
+            }
+        }
+        enemyCountText.text = enemy.Count.ToString();
 	}
 
 
@@ -44,7 +57,6 @@ public class EnemyManager : MonoBehaviour {
                // Removing inside the loop shifts later entries down by one, so the entry after a
                // match is skipped on that pass.
                enemy.Remove(enemy[i]);
-                // With generationCount fixed at 10 here, this check never passes.
                 if(generationCount==0 &&enemy.Count==0)
                 {
                     GameSystem.I.GameOver();

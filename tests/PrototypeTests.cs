@@ -82,4 +82,87 @@ public class PrototypeTests
         Assert.Empty(Live("Line(Clone)"));
         Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("Player").transform.position);
     }
+
+    static GameObject Tile() => Assert.Single(Engine.Objects, o => o.name == "Ground" || o.name.StartsWith("Stage"));
+
+    static GameObject NextEnemy()
+    {
+        for (int i = 0; i < 200 && !Live("Enemy(Clone)").Any(); i++) Run("");
+        return Live("Enemy(Clone)").Single();
+    }
+
+    /// <summary>
+    /// Presses at the object's screen point, then drags by dragX pixels (none for a click) and releases.
+    /// </summary>
+    static void Hit(GameObject target, int dragX)
+    {
+        var at = target.transform.position - Camera.main.transform.position;
+        int x = (int)(640 + at.x * 72), y = (int)(360 + at.y * 72);
+        Run($"mouse {x} {y}", $"mouse {x + dragX} {y}", "", "");
+    }
+
+    [Fact]
+    public void GroundTilesFollowTheRunner()
+    {
+        Run("wait 21");
+        Assert.Equal("Ground", Tile().name);
+        Run("wait 2");
+        Assert.Equal(("Stage2(Clone)", 8f), (Tile().name, Tile().transform.position.x));
+        Run("wait 40");
+        Assert.Equal(("Stage1(Clone)", 16f), (Tile().name, Tile().transform.position.x));
+    }
+
+    [Fact]
+    public void EnemyComesEveryThreeSecondsAndChasesThePlayer()
+    {
+        Run("wait 179");
+        Assert.Equal("0", TextOf("EnemyCountText"));
+        var enemy = NextEnemy();
+        Assert.Equal("1", TextOf("EnemyCountText"));
+        var before = enemy.transform.position;
+        var player = GameObject.Find("Player").transform.position;
+        Assert.InRange(player.x, 35.9f, 36.3f);
+        var toPlayer = player - before;
+        Assert.Equal(-8f, toPlayer.x, 3);
+        Run("");
+        var step = enemy.transform.position - before;
+        Assert.Equal(0.1f, Vector2.Distance(Vector2.zero, step), 4);
+        Assert.Equal(Mathf.Atan2(toPlayer.y, toPlayer.x), Mathf.Atan2(step.y, step.x), 3);
+    }
+
+    [Fact]
+    public void SlashDestroysEnemyAndItLeavesTheList()
+    {
+        Hit(NextEnemy(), 100);
+        Assert.Empty(Live("Enemy(Clone)"));
+        Assert.Equal("0", TextOf("EnemyCountText"));
+    }
+
+    [Fact]
+    public void EachEnemyContactCostsAnHpIconAndTheThirdEndsTheGame()
+    {
+        Run("wait 220");
+        Assert.Empty(Live("Enemy(Clone)"));
+        Assert.Equal(new[] { true, true, false }, new[] { "HP1", "HP2", "HP3" }.Select(n => Live(n).Single().activeSelf));
+        Assert.Equal("", TextOf("DebugText"));
+        Run("wait 400");
+        Assert.Equal(0, GameObject.Find("Player").GetComponent<Player>().playerHP);
+        Assert.Equal("GameOver", TextOf("DebugText"));
+        Assert.Equal(Color.clear, GameObject.Find("Player").GetComponent<SpriteRenderer>().color);
+    }
+
+    [Fact]
+    public void GameIsOverOnceAllTenEnemiesHaveComeAndGone()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            Assert.Equal("", TextOf("DebugText"));
+            Hit(NextEnemy(), 0);
+            Assert.Empty(Live("Enemy(Clone)"));
+        }
+        Assert.Equal("GameOver", TextOf("DebugText"));
+        Assert.Equal(3, GameObject.Find("Player").GetComponent<Player>().playerHP);
+        Run("wait 400");
+        Assert.Empty(Live("Enemy(Clone)"));
+    }
 }
