@@ -42,11 +42,11 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            var scripts = live.Where(Running).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            var scripts = RunningComponents<MonoBehaviour>();
             foreach (var script in scripts) if (Running(script.gameObject) && started.Add(script)) Call(script, "Start");
             foreach (var script in scripts) if (Running(script.gameObject)) Call(script, "Update");
 
-            var colliders = live.Where(Running).SelectMany(o => o.components.OfType<Collider2D>()).ToList();
+            var colliders = RunningComponents<Collider2D>();
             var overlapping = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -77,6 +77,8 @@ namespace UnityEngine
         }
 
         static bool Running(GameObject o) => o.activeSelf && !o.destroyed;
+
+        static List<T> RunningComponents<T>() => live.Where(Running).SelectMany(o => o.components.OfType<T>()).ToList();
 
         internal static void Call(MonoBehaviour script, string method, object value = null)
         {
