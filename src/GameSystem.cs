@@ -19,7 +19,7 @@ public class GameSystem : MonoBehaviour {
     private float groundX;
     private int groundCount;
     private float newGroundGenerationX = 8.0f;
-    private float jusgeX=4.4f;
+    private float judgeX=4.4f;
 
     void Start () {
         I = this;
@@ -32,7 +32,7 @@ public class GameSystem : MonoBehaviour {
     /// </summary>
 	void Update () {
         // A new tile is needed once the player passes 4.4 units beyond the current tile's x.
-        if (CheckNecessaryGenenationGround())
+        if (CheckNecessaryGenerationGround())
         {
             // The odd and even count decides the prefab, so stage2 and stage1 tiles alternate,
             // starting with stage2.
@@ -58,10 +58,10 @@ public class GameSystem : MonoBehaviour {
         }     
 	}
 
-    private bool CheckNecessaryGenenationGround()
+    private bool CheckNecessaryGenerationGround()
     {
         // Strictly greater, so standing exactly at the threshold does not spawn a tile.
-        if (player.RetuenLocalPositionX() > jusgeX+groundX)
+        if (player.ReturnLocalPositionX() > judgeX+groundX)
         {
             return true;
         }

@@ -32,7 +32,7 @@ public class InputManager : MonoBehaviour
     /// <summary>
     /// Threshold in screen pixels that separates a tap from a swipe for touch input.
     /// </summary>
-    private float touchLenght = 10.0f;
+    private float touchLength = 10.0f;
 
     /// <summary>
     /// Upper limit on active trail segments during one drag. Once it is reached, new points are
@@ -214,11 +214,11 @@ public class InputManager : MonoBehaviour
             float length = Mathf.Sqrt(direction.x * direction.x + direction.y * direction.y);    // ベクトルの長さを算出
 
             string str = "タップです";
-            if (touchLenght < length)
+            if (touchLength < length)
             {
                 str = "スワイプです";
             }
-            text.text = length + "=nagasa" + "  touchLength=" + touchLenght + str;
+            text.text = length + "=nagasa" + "  touchLength=" + touchLength + str;
 
         }
 

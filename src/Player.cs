@@ -29,12 +29,12 @@ public class Player : MonoBehaviour {
         return transform.transform.localPosition;
     }
 
-    public float RetuenLocalPositionX()
+    public float ReturnLocalPositionX()
     {
         return transform.transform.localPosition.x;
     }
 
-    void DamegeHP()
+    void DamageHP()
     {
 
         Debug.Log("ダメージをくらいました" + playerHP);
@@ -59,7 +59,7 @@ public class Player : MonoBehaviour {
         if(c.tag == "Enemy")
         {
             Debug.Log("enemyとあたりました");
-            DamegeHP();
+            DamageHP();
         }
     }
 }
