@@ -38,7 +38,7 @@ public class GameSystem : MonoBehaviour {
             // starting with stage2.
             groundCount++;
 
-            Vector3 oldGroundPos = nowGround.gameObject.transform.localPosition;
+            Vector3 oldGroundPos = nowGround.transform.localPosition;
             // Only one tile exists at a time, so the old one is destroyed before its replacement
             // is placed.
             Destroy(nowGround);
@@ -53,7 +53,7 @@ public class GameSystem : MonoBehaviour {
             
             // The new tile sits 8 units right of the old one. For example, a tile at 0 gives the
             // next at 8, which triggers at player x above 12.4.
-            nowGround.gameObject.transform.localPosition = oldGroundPos + new Vector3(newGroundGenerationX, 0,0);
+            nowGround.transform.localPosition = oldGroundPos + new Vector3(newGroundGenerationX, 0,0);
             groundX = nowGround.transform.localPosition.x;
         }     
 	}

@@ -99,7 +99,7 @@ public class InputManager : MonoBehaviour
                 {
                     // The distance is measured from the latest active segment's origin, which
                     // moves forward each iteration.
-                    Vector2 distance = (Vector2)(mousePosition - touchLine[touchListActiveCount - 1].originPosition);
+                    Vector2 distance = mousePosition - touchLine[touchListActiveCount - 1].originPosition;
                     float magnitudeDistance = Vector2.Distance(Vector2.zero, distance);
                     Debug.Log("距離" + magnitudeDistance + ">" + c_distanceLinePoint);
 

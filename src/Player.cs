@@ -26,12 +26,12 @@ public class Player : MonoBehaviour {
     {
         // Returns local position, so the comparisons elsewhere assume the player has no moved
         // parent.
-        return transform.transform.localPosition;
+        return transform.localPosition;
     }
 
     public float ReturnLocalPositionX()
     {
-        return transform.transform.localPosition.x;
+        return transform.localPosition.x;
     }
 
     void DamageHP()
