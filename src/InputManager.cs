@@ -15,7 +15,7 @@ public class InputManager : MonoBehaviour
 
     List<Line> touchLine = new List<Line>();
     /// <summary>
-    /// This field is never read in the shown code.
+    /// This field is never read.
     /// </summary>
     List<List<Line>> touchTotalLine = new List<List<Line>>();
     [SerializeField]
